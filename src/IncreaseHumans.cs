@@ -57,12 +57,12 @@ public class IncreaseHumans : MonoBehaviour
             newButton.transform.name = "PlayerColor" + (GameObject.Find("PublicVariables").GetComponent<PublicVariables>().NumberHumanPlayers - 1);
             newButton.transform.localPosition = new Vector3((((GameObject.Find("ButtonBG").GetComponent<RectTransform>().rect.width / 2) * -1) + (60 * GameObject.Find("PublicVariables").GetComponent<PublicVariables>().NumberHumanPlayers)), -90, 0);
             
-            // ColorBlock is a struct, so these assignments change only the copy held in
-            // ButtonColors.
+            // ColorBlock is a struct, so the copy in ButtonColors is written back to the Button.
             ButtonColors = gameObject.GetComponent<Button>().colors;
             ButtonColors.highlightedColor = GameObject.Find("PublicVariables").GetComponent<PublicVariables>().PlayerColors[ColorIndex];
             ButtonColors.normalColor = GameObject.Find("PublicVariables").GetComponent<PublicVariables>().PlayerColors[ColorIndex];
             ButtonColors.pressedColor = GameObject.Find("PublicVariables").GetComponent<PublicVariables>().PlayerColors[ColorIndex];
+            gameObject.GetComponent<Button>().colors = ButtonColors;
         }
     }
 }
