@@ -174,7 +174,13 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static readonly System.Random random = new System.Random();
+        private static System.Random random = new System.Random();
+
+        // Repeatable numbers (test use).
+        public static void InitState(int seed)
+        {
+            random = new System.Random(seed);
+        }
 
         // The int overload excludes max; the float overload includes it.
         public static int Range(int minInclusive, int maxExclusive)
