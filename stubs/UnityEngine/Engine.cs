@@ -49,7 +49,10 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
-            GameObject.scene.ToArray().ToList().ForEach(go => go.DestroyTree());
+            foreach (GameObject go in GameObject.scene.ToArray())
+            {
+                go.DestroyTree();
+            }
             MonoBehaviour.all.Clear();
             Coroutine.running.Clear();
             Time.timeScale = 1;

@@ -1,7 +1,6 @@
 // Engine stand-in (not Unity): UI components, events and the event system; a press runs the
 // listeners, nothing is drawn.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -24,7 +23,10 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            calls.ToArray().ToList().ForEach(call => call());
+            foreach (UnityAction call in calls.ToArray())
+            {
+                call();
+            }
         }
     }
 
@@ -39,7 +41,10 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
-            calls.ToArray().ToList().ForEach(call => call(arg0));
+            foreach (UnityAction<T0> call in calls.ToArray())
+            {
+                call(arg0);
+            }
         }
     }
 }
