@@ -59,8 +59,8 @@ public class AspectRatioHandlerGameplay : MonoBehaviour
             //Quad texture stretch
             GameObject.Find("PublicVariables").GetComponent<PublicVariables>().QuadTextureW = (int)(myAspectRatio * untouchedCanvasHeight);
             // All reads of localScale happen before the assignment. The new x is the aspect times
-            // the old y.
-            GameObject.Find("Quad").transform.localScale = new Vector3(myAspectRatio * GameObject.Find("Quad").transform.localScale.y, GameObject.Find("Quad").transform.localScale.y - 1, 1);
+            // the old y, which stays, so the Quad takes the screen's shape.
+            GameObject.Find("Quad").transform.localScale = new Vector3(myAspectRatio * GameObject.Find("Quad").transform.localScale.y, GameObject.Find("Quad").transform.localScale.y, 1);
         }
     }
     // Update is called once per frame
