@@ -1359,15 +1359,12 @@ public class GameBoard
 			{
 				if (Attacker.GetNumDice() >= Neighbor.GetNumDice())
 				{
-					// A successful capture queues the next attack from the captured region one
-					// second later, so the chain runs after EndTurn has already been called.
+					// A successful capture attacks on from the captured region at once, so the chain
+					// ends before DoAITurn calls EndTurn.
 					if (Attack(Attacker, Neighbor))
 					{
-						Run.After(1f, () =>
-						{
-							UnityEngine.Debug.Log("Neighbor = " + Neighbor.GetRegionId());
-							AIAttack(Neighbor);
-						});
+						UnityEngine.Debug.Log("Neighbor = " + Neighbor.GetRegionId());
+						AIAttack(Neighbor);
 					}
 				}
 			}

@@ -7,7 +7,7 @@ using Xunit;
 
 /// <summary>
 /// The rules the jobs rest on: refill, attack, dice cap, colours, the map, the end of the game,
-/// clicks on the map, the flood fills and delayed computer attacks.
+/// clicks on the map, the flood fills and chained computer attacks.
 /// </summary>
 public class RuleTests
 {
@@ -213,23 +213,20 @@ public class RuleTests
     }
 
     [Fact]
-    public void AComputerCaptureAttacksOnFromTheCapturedRegionASecondLater()
+    public void AComputerCaptureAttacksOnFromTheCapturedRegionBeforeTheTurnEnds()
     {
         Play.StartGame(2, 2);
         GameBoard board = Play.Board;
         Region[] regions = board.GetRegionList();
         Array.ForEach(regions, region => { region.SetTeamId(0); region.SetNumDice(1); });
-        // The captured region has an enemy neighbour that the attacker does not touch.
+        // The attacker's one enemy is the captured region, whose one enemy lies beyond the attacker's reach.
         (Region attacker, Region captured) = regions.SelectMany(a => a.GetNeighbors().Select(n => (a, n)))
             .First(pair => pair.n.GetNeighbors().Any(m => m != pair.a && !pair.a.GetNeighbors().Contains(m)));
-        attacker.GetNeighbors().Where(n => n != captured).ToList().ForEach(n => n.SetTeamId(1));
-        attacker.SetTeamId(1);
+        Region beyond = captured.GetNeighbors().First(m => m != attacker && !attacker.GetNeighbors().Contains(m));
+        attacker.GetNeighbors().Concat(captured.GetNeighbors()).Where(n => n != captured && n != beyond).ToList().ForEach(n => n.SetTeamId(1));
         attacker.SetNumDice(8);
-        board.AIAttack(attacker);
-        Assert.Equal((1, 1, 7), (attacker.GetNumDice(), captured.GetTeamId(), captured.GetNumDice()));
-        Play.Do("wait 0.9");
-        Assert.Equal(7, captured.GetNumDice());
-        Play.Do("wait 0.2");
-        Assert.Equal(1, captured.GetNumDice());
+        board.SetCurrentPlayer(1);
+        board.DoAITurn(1);
+        Assert.Equal((1, 1, 0), (captured.GetTeamId(), beyond.GetTeamId(), board.GetCurrentPlayer()));
     }
 }
