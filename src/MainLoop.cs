@@ -25,6 +25,7 @@ public class MainLoop : MonoBehaviour {
     public Region LastClicked;
     public int ClickedTeam;
 	public bool PlayerAttackOngoing = false;
+	public bool DiceDistributionOngoing = false;
 	public AudioClip AttackSuccess;
 	public AudioClip AttackFailure;
 	public AudioClip DiceRoll;
@@ -116,8 +117,8 @@ public class MainLoop : MonoBehaviour {
 					NumAttackDice = LastRegionClicked.GetNumDice();
 					NumDefendDice = Clicked.GetNumDice();
 					ClickedTeam = Clicked.GetTeamId ();
-					// The animation coroutine only starts here and first runs on a later frame, so
-					// Attack below finishes before it reads LastAttackTotal.
+					// The animation coroutine runs at once only up to its first yield, so Attack
+					// below finishes before it reads LastAttackTotal.
 					StartCoroutine("DoDiceRollAnimations");
 					PlayerAttackOngoing = true;
 					MainGameBoard.Attack(LastRegionClicked, Clicked); //Attack then highlight new region if conquered (handled be attack())
@@ -176,7 +177,10 @@ public class MainLoop : MonoBehaviour {
         if (Physics.Raycast(ray, out hit, Mathf.Infinity)){
 			Debug.DrawLine(ray.origin, hit.point);
 			if(hit.collider.gameObject.name == "EndTurnButton"){
-				TurnIsDone = true;
+				// Same rule as EndTurnButton: a human's turn, with no attack or refill running.
+				if (PlayerTeams.Contains(MainGameBoard.GetCurrentPlayer()) && !PlayerAttackOngoing && !DiceDistributionOngoing) {
+					TurnIsDone = true;
+				}
 				return -1;
 			}
 			int ClickedRegionId = -1;//If it didn't loop then we got an invalid point somehow (edge)
@@ -364,6 +368,7 @@ public class MainLoop : MonoBehaviour {
 	/// turn on.
 	/// </summary>
 	IEnumerator DoDistributeDiceWithDelay() {
+		DiceDistributionOngoing = true;
 		int RefillDice = MainGameBoard.CalcRefillDice(MainGameBoard.GetCurrentPlayer());
 		List<Region> Regions = MainGameBoard.GetTeamRegions(MainGameBoard.GetCurrentPlayer());
 		int Size = Regions.Count;
@@ -384,6 +389,7 @@ public class MainLoop : MonoBehaviour {
 		}
 		// Turns wrap round; with 4 players team 3 is followed by team 0.
 		MainGameBoard.SetCurrentPlayer((MainGameBoard.GetCurrentPlayer() + 1) % NumPlayers);
+		DiceDistributionOngoing = false;
 			string DiceResultName = string.Empty;
 			for(int i = 0; i < 8; i++){
 				DiceResultName = "DiceRollResultA" + i.ToString();
@@ -415,6 +421,9 @@ public class MainLoop : MonoBehaviour {
 		Texture2D tx = (Texture2D)(GameObject.Find("Quad").GetComponent<MeshRenderer>().material.mainTexture);
 		string DiceRollName = string.Empty;
 		string DiceResultName = string.Empty;
+		// Read before the first yield: clicks during the animation change Clicked and LastRegionClicked.
+		Region Defender = Clicked;
+		Region Attacker = LastRegionClicked;
 		yield return new WaitForSeconds(0.1f);
 		Audio.PlayOneShot(AudioClipArray[UnityEngine.Random.Range(0, 3)]);
 		for (int i = 0; i < NumAttackDice; i++) {
@@ -433,7 +442,7 @@ public class MainLoop : MonoBehaviour {
 		for (int i = 0; i < NumDefendDice; i++) {
 			DiceRollName = "DiceRollDefender" + i.ToString();
 			DiceResultName = "DiceRollResultD" + i.ToString();
-			Debug.Log("Clicked Team " + Clicked.GetTeamId());
+			Debug.Log("Clicked Team " + Defender.GetTeamId());
 			GameObject.Find(DiceRollName).GetComponent<SpriteRenderer>().enabled = true;
 			GameObject.Find(DiceRollName).GetComponent<SpriteRenderer>().material.SetColor("_Color", MainGameBoard.GetPlayerColors()[ClickedTeam]);
 			yield return new WaitForSeconds(0.04f);
@@ -442,8 +451,8 @@ public class MainLoop : MonoBehaviour {
 			GameObject.Find(DiceResultName).GetComponent<SpriteRenderer>().material.SetColor("_Color", MainGameBoard.GetPlayerColors()[ClickedTeam]);
 			yield return new WaitForSeconds(0.1f);
 		}
-		MainGameBoard.HighlightRegion(Clicked, false);
-		MainGameBoard.HighlightRegion (LastClicked, false);
+		MainGameBoard.HighlightRegion(Defender, false);
+		MainGameBoard.HighlightRegion (Attacker, false);
         // Uploads pixel changes made to the map texture during the attack.
         tx.Apply();
 		PlayerAttackOngoing = false;

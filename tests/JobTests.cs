@@ -110,6 +110,7 @@ public class JobTests
         Play.Do("press PlayButton");
         Assert.Equal(960 * 0.949 - 480, GameObject.Find("PauseButton").transform.localPosition.y, 3);
         Assert.Equal(12, GameObject.Find("Quad").transform.localScale.x, 3);
+        Assert.Equal(9, GameObject.Find("Quad").transform.localScale.y, 3);
     }
 
     [Fact]
@@ -157,6 +158,20 @@ public class JobTests
         bool captured = board.LastAttackTotal > board.LastDefendTotal;
         Assert.Equal(captured ? 0 : 1, defender.GetTeamId());
         Assert.Equal(captured ? 4 : defenderDice, defender.GetNumDice());
+        // During the animations: a second attack, an End Turn press and a click off the map.
+        var attacks = board.GetTeamRegions(0).Where(region => region.GetNeighbors().Any(n => n.GetTeamId() == 1))
+            .Select(region => (a: region, d: region.GetNeighbors().First(n => n.GetTeamId() == 1))).ToList();
+        (Region a1, Region d1) = attacks[0];
+        (Region a2, Region d2) = attacks.First(pair => pair.d != d1);
+        a1.SetNumDice(8);
+        a2.SetNumDice(8);
+        Array.ForEach(new[] { a1, d1, a2, d2 }, Play.Click);
+        Play.Do("press EndTurnButton2");
+        Play.Do("click 1 1");
+        Play.Do("wait 5");
+        Assert.False(Play.Loop.PlayerAttackOngoing);
+        Assert.All(new[] { a1, d1, a2, d2 }, region => Assert.False(region.IsHighlighted()));
+        Assert.Equal(0, board.GetCurrentPlayer());
     }
 
     [Fact]
@@ -166,6 +181,8 @@ public class JobTests
         GameBoard board = Play.Board;
         int dice = board.GetTeamRegions(0).Sum(region => region.GetNumDice());
         int refill = board.CalcRefillDice(0);
+        Play.Do("press EndTurnButton2");
+        // A second press during the refill is refused: one refill, one turn on.
         Play.Do("press EndTurnButton2");
         Play.Do("wait 5");
         Assert.Equal(dice + refill, board.GetTeamRegions(0).Sum(region => region.GetNumDice()));
