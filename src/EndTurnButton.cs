@@ -19,7 +19,7 @@ public class EndTurnButton : MonoBehaviour {
  
         // Checked every frame so the button dims at 50% text alpha and refuses clicks during other
         // players' turns and while an attack or the refill is running.
-        if (!GameObject.Find("Quad").GetComponent<MainLoop>().PlayerTeams.Contains(GameObject.Find("Quad").GetComponent<MainLoop>().MainGameBoard.GetCurrentPlayer()) || GameObject.Find("Quad").GetComponent<MainLoop>().PlayerAttackOngoing || GameObject.Find("Quad").GetComponent<MainLoop>().DiceDistributionOngoing) 
+        if (!GameObject.Find("Quad").GetComponent<MainLoop>().HumanMayEndTurn()) 
         {
             this.gameObject.GetComponent<Button>().interactable = false;
             this.gameObject.GetComponentInChildren<Text>().CrossFadeAlpha(0.5f, 0, false);
@@ -37,7 +37,7 @@ public class EndTurnButton : MonoBehaviour {
         // keyboard submit.
         UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(null);
         // Checked again because EndTurn is public and may be called while the button is disabled.
-        if (GameObject.Find("Quad").GetComponent<MainLoop>().PlayerTeams.Contains(GameObject.Find("Quad").GetComponent<MainLoop>().MainGameBoard.GetCurrentPlayer()) && !GameObject.Find("Quad").GetComponent<MainLoop>().PlayerAttackOngoing && !GameObject.Find("Quad").GetComponent<MainLoop>().DiceDistributionOngoing)
+        if (GameObject.Find("Quad").GetComponent<MainLoop>().HumanMayEndTurn())
         {
             gameObject.GetComponent<AudioSource>().Play();
             // Only raises a flag; the turn itself advances in MainLoop.

@@ -177,8 +177,7 @@ public class MainLoop : MonoBehaviour {
         if (Physics.Raycast(ray, out hit, Mathf.Infinity)){
 			Debug.DrawLine(ray.origin, hit.point);
 			if(hit.collider.gameObject.name == "EndTurnButton"){
-				// Same rule as EndTurnButton: a human's turn, with no attack or refill running.
-				if (PlayerTeams.Contains(MainGameBoard.GetCurrentPlayer()) && !PlayerAttackOngoing && !DiceDistributionOngoing) {
+				if (HumanMayEndTurn()) {
 					TurnIsDone = true;
 				}
 				return -1;
@@ -462,6 +461,13 @@ public class MainLoop : MonoBehaviour {
 			Audio.PlayOneShot(AttackFailure);
 		}
 	}
+	/// <summary>
+	/// A human's turn, with no attack animation or refill running: the turn may be ended.
+	/// </summary>
+	public bool HumanMayEndTurn() {
+		return PlayerTeams.Contains(MainGameBoard.GetCurrentPlayer()) && !PlayerAttackOngoing && !DiceDistributionOngoing;
+	}
+
 	IEnumerator FirstTurnReminder() {
 		yield return new WaitForSeconds(0.2f);
 		GameObject.Find("TurnReminder").GetComponent<UpdateTurnReminder>().ToggleText(true);
