@@ -28,19 +28,19 @@ public class AspectRatioHandlerGameplay : MonoBehaviour
             RectTransform pauseAnchorElement = GameObject.Find("PauseButton").GetComponent<RectTransform>();
             // localPosition is relative to the canvas centre, so half the height is subtracted.
             // For example, with height 960: 960 * 0.949 - 480 = 431.04.
-            pauseAnchorElement.localPosition = new Vector3(pauseAnchorElement.localPosition.x, untouchedCanvasHeight * pauseButtonYPos - (float)untouchedCanvasHeight / 2, 0);
+            pauseAnchorElement.localPosition = new Vector3(pauseAnchorElement.localPosition.x, untouchedCanvasHeight * pauseButtonYPos - untouchedCanvasHeight / 2, 0);
             RectTransform anchorElement = GameObject.Find("EndTurnButton2").GetComponent<RectTransform>();
-            anchorElement.localPosition = new Vector3(anchorElement.localPosition.x, untouchedCanvasHeight * endTurnButtonYPos - (float)untouchedCanvasHeight / 2, 0);
+            anchorElement.localPosition = new Vector3(anchorElement.localPosition.x, untouchedCanvasHeight * endTurnButtonYPos - untouchedCanvasHeight / 2, 0);
             RectTransform muteMusic = GameObject.Find("MuteMusic").GetComponent<RectTransform>();
-            muteMusic.localPosition = new Vector3(muteMusic.localPosition.x, untouchedCanvasHeight * muteMusicYPos - (float)untouchedCanvasHeight / 2, 0);
+            muteMusic.localPosition = new Vector3(muteMusic.localPosition.x, untouchedCanvasHeight * muteMusicYPos - untouchedCanvasHeight / 2, 0);
             RectTransform muteSound = GameObject.Find("MuteSound").GetComponent<RectTransform>();
-            muteSound.localPosition = new Vector3(muteSound.localPosition.x, untouchedCanvasHeight * muteSoundYPos - (float)untouchedCanvasHeight / 2, 0);
+            muteSound.localPosition = new Vector3(muteSound.localPosition.x, untouchedCanvasHeight * muteSoundYPos - untouchedCanvasHeight / 2, 0);
             //BattleText
             RectTransform battleText = GameObject.Find("BattleText").GetComponent<RectTransform>();
-            battleText.localPosition = new Vector3(battleText.localPosition.x, untouchedCanvasHeight * dice8BS_YPos - (float)untouchedCanvasHeight / 2, 0);
+            battleText.localPosition = new Vector3(battleText.localPosition.x, untouchedCanvasHeight * dice8BS_YPos - untouchedCanvasHeight / 2, 0);
             //TurnReminderMessage
             RectTransform turnReminder = GameObject.Find("TurnReminder").GetComponent<RectTransform>();
-            turnReminder.localPosition = new Vector3(turnReminder.localPosition.x, untouchedCanvasHeight * turnReminderYPos - (float)untouchedCanvasHeight / 2, 0);
+            turnReminder.localPosition = new Vector3(turnReminder.localPosition.x, untouchedCanvasHeight * turnReminderYPos - untouchedCanvasHeight / 2, 0);
             // Objects with suffixes 0 to 7 must all exist and be active. GameObject.Find returns
             // null otherwise, and the calls that follow then throw.
             for (int i = 0; i < 8; i++)
@@ -51,10 +51,10 @@ public class AspectRatioHandlerGameplay : MonoBehaviour
                 string defender = "DiceRollDefender" + i;
                 RectTransform diceRollResultA_script = GameObject.Find(diceRollResultA).GetComponent<RectTransform>();
                 RectTransform diceRollResultD_script = GameObject.Find(diceRollResultD).GetComponent<RectTransform>();
-                diceRollResultA_script.localPosition = new Vector3(diceRollResultA_script.localPosition.x, untouchedCanvasHeight * diceRollResult8BS_YPos - (float)untouchedCanvasHeight / 2, 0);
-                diceRollResultD_script.localPosition = new Vector3(diceRollResultD_script.localPosition.x, untouchedCanvasHeight * diceRollResult8BS_YPos - (float)untouchedCanvasHeight / 2, 0);
-                GameObject.Find(attacker).transform.localPosition = new Vector3(GameObject.Find(attacker).transform.localPosition.x, untouchedCanvasHeight * diceRollResult8BS_YPos - (float)untouchedCanvasHeight / 2, 0);
-                GameObject.Find(defender).transform.localPosition = new Vector3(GameObject.Find(defender).transform.localPosition.x, untouchedCanvasHeight * diceRollResult8BS_YPos - (float)untouchedCanvasHeight / 2, 0);
+                diceRollResultA_script.localPosition = new Vector3(diceRollResultA_script.localPosition.x, untouchedCanvasHeight * diceRollResult8BS_YPos - untouchedCanvasHeight / 2, 0);
+                diceRollResultD_script.localPosition = new Vector3(diceRollResultD_script.localPosition.x, untouchedCanvasHeight * diceRollResult8BS_YPos - untouchedCanvasHeight / 2, 0);
+                GameObject.Find(attacker).transform.localPosition = new Vector3(GameObject.Find(attacker).transform.localPosition.x, untouchedCanvasHeight * diceRollResult8BS_YPos - untouchedCanvasHeight / 2, 0);
+                GameObject.Find(defender).transform.localPosition = new Vector3(GameObject.Find(defender).transform.localPosition.x, untouchedCanvasHeight * diceRollResult8BS_YPos - untouchedCanvasHeight / 2, 0);
             }
             //Quad texture stretch
             GameObject.Find("PublicVariables").GetComponent<PublicVariables>().QuadTextureW = (int)(myAspectRatio * untouchedCanvasHeight);

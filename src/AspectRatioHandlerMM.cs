@@ -27,16 +27,16 @@ public class AspectRatioHandlerMM : MonoBehaviour
             //TitleImage
             RectTransform titleImageElement = GameObject.Find("TitleImage").GetComponent<RectTransform>();
             // Offset from the centre. For example, with height 960: 960 * 0.82 - 480 = 307.2.
-            titleImageElement.localPosition = new Vector3(titleImageElement.localPosition.x, untouchedCanvasHeight * titleImageYPosition - (float)untouchedCanvasHeight / 2, 0);
+            titleImageElement.localPosition = new Vector3(titleImageElement.localPosition.x, untouchedCanvasHeight * titleImageYPosition - untouchedCanvasHeight / 2, 0);
             //Mute Music
             RectTransform muteMusicElement = GameObject.Find("MuteMusic").GetComponent<RectTransform>();
-            muteMusicElement.localPosition = new Vector3(muteMusicElement.localPosition.x, untouchedCanvasHeight * muteMusicYPosition - (float)untouchedCanvasHeight / 2, 0);
+            muteMusicElement.localPosition = new Vector3(muteMusicElement.localPosition.x, untouchedCanvasHeight * muteMusicYPosition - untouchedCanvasHeight / 2, 0);
             //Credits button
             RectTransform creditsButtonElement = GameObject.Find("CreditsButton").GetComponent<RectTransform>();
-            creditsButtonElement.localPosition = new Vector3(creditsButtonElement.localPosition.x, untouchedCanvasHeight * creditsYPosition - (float)untouchedCanvasHeight / 2, 0);
+            creditsButtonElement.localPosition = new Vector3(creditsButtonElement.localPosition.x, untouchedCanvasHeight * creditsYPosition - untouchedCanvasHeight / 2, 0);
             //Feedback
             RectTransform feedbackElement = GameObject.Find("Feedback").GetComponent<RectTransform>();
-            feedbackElement.localPosition = new Vector3(feedbackElement.localPosition.x, untouchedCanvasHeight * feedbackYPosition - (float)untouchedCanvasHeight / 2, 0);
+            feedbackElement.localPosition = new Vector3(feedbackElement.localPosition.x, untouchedCanvasHeight * feedbackYPosition - untouchedCanvasHeight / 2, 0);
         }
     }
     // Update is called once per frame

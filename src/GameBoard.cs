@@ -1061,7 +1061,7 @@ public class GameBoard
 			{
 				DiceSprite.transform.localScale = new Vector3(.03f, .055f, 1.0f);
 			}
-			DiceSprite.transform.localPosition = new Vector3((float)RegionToSiteMap[i].x / (float)TextureW - .5f, (float)RegionToSiteMap[i].y / (float)TextureH - .5f, -.3f);
+			DiceSprite.transform.localPosition = new Vector3(RegionToSiteMap[i].x / TextureW - .5f, RegionToSiteMap[i].y / TextureH - .5f, -.3f);
 		}
 	}
 
