@@ -939,7 +939,7 @@ public class GameBoard
 	public void CreateRegionHighlightedMesh()
 	{
 
-		List<Vertex> VertexList = new List<Vertex>();
+		List<Vertex> VertexList;
 
 		//iteratethrough every single Region create a mesh of its edges
 		for (int RegionIter = 0; RegionIter < RegionToSiteMap.Length; RegionIter++)
@@ -1199,7 +1199,6 @@ public class GameBoard
 	//Line algorithm that creates distinct lines from point1 to point2
 	public void DrawLine(Vector2f p0, Vector2f p1, Texture2D tx, Color c, int offset = 0)
 	{
-		Color thing = new Color(.2f, .2f, .2f);
 		int x0 = (int)p0.x;
 		int y0 = (int)p0.y;
 		int x1 = (int)p1.x;
@@ -1373,7 +1372,7 @@ public class GameBoard
 
 	public void DoAITurnNonRecursive(int AIPlayer)
 	{
-		List<Region> ListOfRegionsToCheck = new List<Region>();
+		List<Region> ListOfRegionsToCheck;
 
 		ListOfRegionsToCheck = GetTeamRegions(AIPlayer);
 
@@ -1418,7 +1417,7 @@ public class GameBoard
 
 	private IEnumerator DoAITurnNRWithDelay()
 	{
-		List<Region> RegionsToCheck = new List<Region>();
+		List<Region> RegionsToCheck;
 		Debug.Log("CurrentPlayer " + CurrentPlayer);
 		RegionsToCheck = GetTeamRegions(CurrentPlayer);
 

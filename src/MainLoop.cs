@@ -188,7 +188,7 @@ public class MainLoop : MonoBehaviour {
             // e.g. u 0.5 on a 1024 wide texture gives x 512.
             m_x = hit.textureCoord.x * MainGameBoard.TextureW;
             m_y = hit.textureCoord.y * MainGameBoard.TextureH;
-            List<Vertex> Vertices = new List<Vertex>(); // Runs every click then gets sorted and ran through a collision thing, could be optimized somehow but I don't think it's terrible now, gets really slow after 100 regions maybe
+            List<Vertex> Vertices; // Runs every click then gets sorted and ran through a collision thing, could be optimized somehow but I don't think it's terrible now, gets really slow after 100 regions maybe
 			for(int i = 0; i < MainGameBoard.GetRegionToSiteMap().Length; i++){
 				Vertices = new List<Vertex>();
 				// Each edge shares its vertices with neighbouring edges, so Contains keeps each
@@ -235,7 +235,7 @@ public class MainLoop : MonoBehaviour {
 		//shart turn
 		//Run until end turn
 		int i2 = 0; //Max fights total
-		List<Region> RegionsToCheck = new List<Region> ();
+		List<Region> RegionsToCheck;
 		string DiceResultName = string.Empty;
 		string DiceRollName = string.Empty;
 		Texture2D tx = (Texture2D)(GameObject.Find("Quad").GetComponent<MeshRenderer>().material.mainTexture);

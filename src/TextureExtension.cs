@@ -116,14 +116,12 @@ public static class TextureExtension
 
         int w = aTex.width;
         int h = aTex.height;
-        // Here only borderColor stops the fill, so pixels of any other colour inside the border
+        // Here only aBorderColor stops the fill, so pixels of any other colour inside the border
         // are overwritten.
         Color[] colors = aTex.GetPixels();
 
         //check which pixels are filled
         byte[] flooded = new byte[colors.Length];
-
-        Color borderColor = aBorderColor;
 
         Queue<Point> pixels = new Queue<Point>();
 
@@ -139,8 +137,8 @@ public static class TextureExtension
             for(int x = currentPixel.x; x < w; x++)
             { // loop for each pixel from the current one to the image end
 
-                // if already filled or color is borderColor, move on
-                if (flooded[x + (currentPixel.y * w)] > 0 || colors[x + (currentPixel.y*w)] == borderColor) break;
+                // if already filled or color is aBorderColor, move on
+                if (flooded[x + (currentPixel.y * w)] > 0 || colors[x + (currentPixel.y*w)] == aBorderColor) break;
 
                 // fill the color in
                 colors[x + (currentPixel.y * w)] = aFillColor; 
@@ -149,13 +147,13 @@ public static class TextureExtension
                 flooded[x + (currentPixel.y * w)] = 1; 
 
                 // judge if the filling is finished, if not, the points above and below will be filled
-                if (currentPixel.y + 1 < h && flooded[x + (currentPixel.y * w) + w] == 0 && colors[x + (currentPixel.y * w) + w] != borderColor)
+                if (currentPixel.y + 1 < h && flooded[x + (currentPixel.y * w) + w] == 0 && colors[x + (currentPixel.y * w) + w] != aBorderColor)
                 {
                     // Duplicates may be queued; the flooded check ends them at once.
                     pixels.Enqueue(new Point(x, currentPixel.y + 1));
                 }
 
-                if (currentPixel.y - 1 >= 0 && flooded[x + (currentPixel.y * w) - w] == 0 && colors[x + (currentPixel.y * w) - w] != borderColor)
+                if (currentPixel.y - 1 >= 0 && flooded[x + (currentPixel.y * w) - w] == 0 && colors[x + (currentPixel.y * w) - w] != aBorderColor)
                 {
                     pixels.Enqueue(new Point(x, currentPixel.y - 1));
                 }
@@ -164,14 +162,14 @@ public static class TextureExtension
         //same thing as upon, but for left-side pixels
         for (int x = currentPixel.x - 1; x >= 0; x--)
         {
-		    if (flooded[x + (currentPixel.y*w)] > 0 || colors[x + (currentPixel.y*w)] == borderColor) break;
+		    if (flooded[x + (currentPixel.y*w)] > 0 || colors[x + (currentPixel.y*w)] == aBorderColor) break;
             colors[x + (currentPixel.y * w)] = aFillColor;
             flooded[x + (currentPixel.y * w)] = 1;
-            if (currentPixel.y + 1 < h && flooded[x + (currentPixel.y * w) + w] == 0 && colors[x + (currentPixel.y * w) + w] != borderColor)
+            if (currentPixel.y + 1 < h && flooded[x + (currentPixel.y * w) + w] == 0 && colors[x + (currentPixel.y * w) + w] != aBorderColor)
             {
                 pixels.Enqueue(new Point(x, currentPixel.y + 1));
             }
-            if (currentPixel.y - 1 >= 0 && flooded[x + (currentPixel.y * w) - w] == 0 && colors[x + (currentPixel.y * w) - w] != borderColor)
+            if (currentPixel.y - 1 >= 0 && flooded[x + (currentPixel.y * w) - w] == 0 && colors[x + (currentPixel.y * w) - w] != aBorderColor)
             {
                 pixels.Enqueue(new Point(x, currentPixel.y - 1));
             }

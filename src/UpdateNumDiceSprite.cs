@@ -33,8 +33,7 @@ public class UpdateNumDiceSprite : MonoBehaviour {
 
     public void ChangeSprite(int index)
     {
-        var sprite = sprites[index];
-        sr.sprite = sprite;
+        sr.sprite = sprites[index];
         sr.material.SetColor("_Color", GameObject.Find("Quad").GetComponent<MainLoop>().MainGameBoard.GetPlayerDiceColors()[GameObject.Find("Quad").GetComponent<MainLoop>().MainGameBoard.GetRegionList()[NameInt].GetTeamId()]);
 
     }
