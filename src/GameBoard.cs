@@ -75,7 +75,7 @@ public class GameBoard
 	public void HighlightRegion(Region Region, bool Highlight)
 	{
 
-		Texture2D text = (Texture2D)GameObject.Find("Quad").GetComponent<MeshRenderer>().material.mainTexture;
+		Texture2D tx = (Texture2D)GameObject.Find("Quad").GetComponent<MeshRenderer>().material.mainTexture;
 		Region.SetHighlight(Highlight);
 
 		if (Highlight)
@@ -88,14 +88,14 @@ public class GameBoard
 			ChangeHighlightMaterialColor(Region.GetRegionId(), new Color(.65f, .65f, .65f, 0f));
 		}
 
-		text.Apply();
+		tx.Apply();
 	}
 
 	//Black outline around selected region with custom border color choice
 	public void HighlightRegion(Region Region, bool Highlight, Color HighlightColor)
 	{
 
-		Texture2D text = (Texture2D)GameObject.Find("Quad").GetComponent<MeshRenderer>().material.mainTexture;
+		Texture2D tx = (Texture2D)GameObject.Find("Quad").GetComponent<MeshRenderer>().material.mainTexture;
 		Region.SetHighlight(Highlight);
 
 		if (Highlight)
@@ -108,30 +108,30 @@ public class GameBoard
 			ChangeHighlightMaterialColor(Region.GetRegionId(), new Color(.65f, .65f, .65f, 0f));
 		}
 
-		text.Apply();
+		tx.Apply();
 	}
 
 	public void HighlightNeighbors(Region Region, bool Highlight)
 	{
-		Texture2D text = (Texture2D)GameObject.Find("Quad").GetComponent<MeshRenderer>().material.mainTexture;
-		foreach (Region i in Region.GetNeighbors())
+		Texture2D tx = (Texture2D)GameObject.Find("Quad").GetComponent<MeshRenderer>().material.mainTexture;
+		foreach (Region neighbor in Region.GetNeighbors())
 		{
-			if (i.GetTeamId() != Region.GetTeamId())
+			if (neighbor.GetTeamId() != Region.GetTeamId())
 			{
-				i.SetHighlight(Highlight);
+				neighbor.SetHighlight(Highlight);
 
 				if (Highlight)
 				{
-					ChangeHighlightMaterialColor(i.GetRegionId(), new Color(.65f, .65f, .65f, 1f));
+					ChangeHighlightMaterialColor(neighbor.GetRegionId(), new Color(.65f, .65f, .65f, 1f));
 				}
 				else
 				{
-					ChangeHighlightMaterialColor(i.GetRegionId(), new Color(.65f, .65f, .65f, 0f));
+					ChangeHighlightMaterialColor(neighbor.GetRegionId(), new Color(.65f, .65f, .65f, 0f));
 				}
 			}
 
 		}
-		text.Apply();
+		tx.Apply();
 	}
 
 	//Getters
@@ -217,7 +217,7 @@ public class GameBoard
 		string Name = string.Empty; //The GameObject Name
 		int a; //Attack Roll result
 		int d; //Defend Roll Result
-		Texture2D text = (Texture2D)GameObject.Find("Quad").GetComponent<MeshRenderer>().material.mainTexture;
+		Texture2D tx = (Texture2D)GameObject.Find("Quad").GetComponent<MeshRenderer>().material.mainTexture;
 
 		// One die cannot attack. The target must be an adjacent region owned by another team;
 		// otherwise nothing is rolled or changed.
@@ -330,7 +330,7 @@ public class GameBoard
 			//repaint the screen with the areas new color
 			//Uses a Flood Fill algorithm to recolor the region
 			//Shows the normal border style region highlight in the region color
-			TextureExtension.FloodFillBorder(text, (int)RegionToSiteMap[Defender.GetRegionId()].x, (int)RegionToSiteMap[Defender.GetRegionId()].y, PlayerColors[RegionList[Attacker.GetRegionId()].GetTeamId()], Color.black);
+			TextureExtension.FloodFillBorder(tx, (int)RegionToSiteMap[Defender.GetRegionId()].x, (int)RegionToSiteMap[Defender.GetRegionId()].y, PlayerColors[RegionList[Attacker.GetRegionId()].GetTeamId()], Color.black);
 			return true;
 		}
 		else
@@ -1077,11 +1077,11 @@ public class GameBoard
 			RefillP.transform.name = "RefillP" + i;
 			RefillP.transform.localPosition = new Vector3(RefillP.transform.localPosition.x,
 			GameObject.Find("RefillDiceBar").GetComponent<RectTransform>().rect.height / 2 - h - 80 * (i), 0);
-			ColorBlock button = RefillP.GetComponent<Button>().colors;
-			button.highlightedColor = PlayerColors[i];
-			button.normalColor = PlayerColors[i];
-			button.pressedColor = PlayerColors[i];
-			RefillP.GetComponent<Button>().colors = button;
+			ColorBlock buttonColors = RefillP.GetComponent<Button>().colors;
+			buttonColors.highlightedColor = PlayerColors[i];
+			buttonColors.normalColor = PlayerColors[i];
+			buttonColors.pressedColor = PlayerColors[i];
+			RefillP.GetComponent<Button>().colors = buttonColors;
 
 			Debug.Log(RefillP.transform.name);
 		}
