@@ -18,10 +18,10 @@ public class AspectRatioHandlerMM : MonoBehaviour
         if (myAspectRatio < 16f / 9f)
         {
             //Stretching background proportionally
-            RectTransform tmpElement = GameObject.Find("MMBackground").GetComponent<RectTransform>();
+            RectTransform backgroundElement = GameObject.Find("MMBackground").GetComponent<RectTransform>();
             // Height is 1280 divided by the aspect. A 4:3 screen gives 960. The height must be set
             // before it is read below, because every position depends on the stretched height.
-            tmpElement.sizeDelta = new Vector2(tmpElement.sizeDelta.x, 1280f / myAspectRatio);
+            backgroundElement.sizeDelta = new Vector2(backgroundElement.sizeDelta.x, 1280f / myAspectRatio);
             float untouchedCanvasHeight = GameObject.Find("MMBackground").GetComponent<RectTransform>().rect.height;
             //Repositioning text
             //TitleImage

@@ -234,7 +234,7 @@ public class MainLoop : MonoBehaviour {
 		//On continue, split dice up to other regions with waiting
 		//shart turn
 		//Run until end turn
-		int i2 = 0; //Max fights total
+		int NumFights = 0; //Max fights total
 		List<Region> RegionsToCheck;
 		string DiceResultName = string.Empty;
 		string DiceRollName = string.Empty;
@@ -251,7 +251,7 @@ public class MainLoop : MonoBehaviour {
 						MainGameBoard.HighlightRegion(RegionsToCheck[i], true, new Color (0.1f, 0.1f, 0.1f));
 						yield return new WaitForSeconds(0.2f);
 						MainGameBoard.HighlightRegion (Neighbor, true);
-						i2++;
+						NumFights++;
 						MainGameBoard.SetBattleText(string.Empty);
 						Debug.Log("Attack Called");
 						for(int j = 0; j < 8; j++){

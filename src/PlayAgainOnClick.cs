@@ -12,8 +12,8 @@ public class PlayAgainOnClick : MonoBehaviour {
         Advertisement.Initialize("YOUR_GAME_ID", true);
         AdTimer = 10f;
 
-        Button ButtonExit = gameObject.GetComponent<Button>();
-        ButtonExit.onClick.AddListener(()=>ReloadGame("Gameplay"));
+        Button ButtonPlayAgain = gameObject.GetComponent<Button>();
+        ButtonPlayAgain.onClick.AddListener(()=>ReloadGame("Gameplay"));
 
     }
 

@@ -24,10 +24,10 @@ public class PlayersDropdown : MonoBehaviour {
             // Walks PlayerColorN objects from 7 down to the new player count, dropping one human
             // colour and one human player per object found.
             for(var i = 7; i >= GameObject.Find("PublicVariables").GetComponent<PublicVariables>().NumberOfPlayers; i--){
-                string TempStr = "PlayerColor" + i;
-                if(GameObject.Find(TempStr) != null){
-                    Debug.Log(TempStr);
-                    Destroy(GameObject.Find(TempStr));
+                string objName = "PlayerColor" + i;
+                if(GameObject.Find(objName) != null){
+                    Debug.Log(objName);
+                    Destroy(GameObject.Find(objName));
                     GameObject.Find("PublicVariables").GetComponent<PublicVariables>().HumanColors.RemoveAt(GameObject.Find("PublicVariables").GetComponent<PublicVariables>().HumanColors.Count-1);
                     GameObject.Find("PublicVariables").GetComponent<PublicVariables>().NumberHumanPlayers--;
                 }

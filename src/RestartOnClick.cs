@@ -13,8 +13,8 @@ public class RestartOnClick : MonoBehaviour {
         // Ads are offered only once ten seconds have passed since Start.
         AdTimer = 10f;
 
-        Button ButtonExit = gameObject.GetComponent<Button>();
-        ButtonExit.onClick.AddListener(()=>ReloadGame("Gameplay"));
+        Button ButtonRestart = gameObject.GetComponent<Button>();
+        ButtonRestart.onClick.AddListener(()=>ReloadGame("Gameplay"));
 
     }
 
