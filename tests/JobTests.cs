@@ -12,7 +12,7 @@ using Xunit;
 public class JobTests
 {
     [Fact]
-    public void Job01_TheMenuStartsWithSevenPlayersAndOneHumanThatSurviveTheSceneChange()
+    public void TheMenuStartsWithSevenPlayersAndOneHumanThatSurviveTheSceneChange()
     {
         Play.Menu();
         PublicVariables settings = Play.Settings;
@@ -26,7 +26,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job02_ThePlayersDropdownSetsThePlayersAndDropsExtraHumans()
+    public void ThePlayersDropdownSetsThePlayersAndDropsExtraHumans()
     {
         Play.Menu();
         Play.Do("choose PlayersDropdown 2");
@@ -41,7 +41,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job03_HumansAreAddedUpToThePlayerCountAndRemovedDownToOne()
+    public void HumansAreAddedUpToThePlayerCountAndRemovedDownToOne()
     {
         Play.Menu();
         Play.Do("choose PlayersDropdown 0");
@@ -59,7 +59,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job04_HowToPlayOpensAndCloses()
+    public void HowToPlayOpensAndCloses()
     {
         Play.Menu();
         Play.Do("press HowToPlayButton");
@@ -69,7 +69,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05_TheMenuMusicMutesAndUnmutesWithItsIcon()
+    public void TheMenuMusicMutesAndUnmutesWithItsIcon()
     {
         Play.Menu();
         Play.Do("press MuteMusic");
@@ -81,7 +81,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job06_FeedbackOpensAMailtoUrlWithTheEscapedSubject()
+    public void FeedbackOpensAMailtoUrlWithTheEscapedSubject()
     {
         Play.Menu();
         TextWriter standardOutput = Console.Out;
@@ -93,7 +93,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job07_PlayLoadsTheGameWithTheChosenPlayersAndHumans()
+    public void PlayLoadsTheGameWithTheChosenPlayersAndHumans()
     {
         Play.StartGame(3, 2);
         Assert.Equal("Gameplay", SceneManager.loadedScene);
@@ -102,7 +102,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job08_NarrowScreensMoveTheElements()
+    public void NarrowScreensMoveTheElements()
     {
         Play.Menu(1024, 768);
         Assert.Equal(960f, ((RectTransform)GameObject.Find("MMBackground").transform).sizeDelta.y);
@@ -114,7 +114,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09_TheMapIsDealtColouredAndShown()
+    public void TheMapIsDealtColouredAndShown()
     {
         Play.StartGame(4, 4);
         GameBoard board = Play.Board;
@@ -138,7 +138,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_AHumanAttackRollsAndLeavesTheAttackerOneDie()
+    public void AHumanAttackRollsAndLeavesTheAttackerOneDie()
     {
         Play.StartGame(2, 2);
         GameBoard board = Play.Board;
@@ -175,7 +175,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_EndTurnRefillsTheLargestGroupAndHandsTheTurnOn()
+    public void EndTurnRefillsTheLargestGroupAndHandsTheTurnOn()
     {
         Play.StartGame(2, 2);
         GameBoard board = Play.Board;
@@ -190,7 +190,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_TheComputerAttacksThenEndsItsTurn()
+    public void TheComputerAttacksThenEndsItsTurn()
     {
         Play.StartGame(2, 1);
         GameBoard board = Play.Board;
@@ -207,7 +207,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_AnEliminatedPlayerLosesItsRefillButtonAndVictoryShowsTheEndScreen()
+    public void AnEliminatedPlayerLosesItsRefillButtonAndVictoryShowsTheEndScreen()
     {
         Play.StartGame(2, 2);
         Array.ForEach(Play.Board.GetRegionList(), region => region.SetTeamId(0));
@@ -222,7 +222,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_PauseStopsTimeAndResumeRunsItAgain()
+    public void PauseStopsTimeAndResumeRunsItAgain()
     {
         Play.StartGame(2, 2);
         Play.Do("press PauseButton");
@@ -238,7 +238,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job15_MusicAndSoundMuteInTheGame()
+    public void MusicAndSoundMuteInTheGame()
     {
         Play.StartGame(2, 2);
         Play.Do("press MuteMusic");
@@ -250,7 +250,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job16_RestartPlayAgainAndMainMenuLoadTheirScenesAfterTheAd()
+    public void RestartPlayAgainAndMainMenuLoadTheirScenesAfterTheAd()
     {
         Play.StartGame(2, 1);
         MainLoop first = Play.Loop;
@@ -278,7 +278,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job17_TheGameShowsABannerAdEveryTwentySeconds()
+    public void TheGameShowsABannerAdEveryTwentySeconds()
     {
         Play.StartGame(2, 2);
         int shown = Play.Count("Banner ad shown");
@@ -291,7 +291,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job18_TheVoronoiDiagramIsDrawnOntoItsTexture()
+    public void TheVoronoiDiagramIsDrawnOntoItsTexture()
     {
         Play.Menu();
         Play.Do("load VoronoiDiagram");
